@@ -386,6 +386,8 @@ namespace Alphabet_Sub_360
 
                 UpdateLetter(gameTime);
 
+                UpdateGrassTile(gameTime);
+
                 // The player reaches the exit when passing the right edge of the level.
                 if (this.Player.IsAlive &&
                     this.Player.BoundingRectangle.Right >= Width * Tile.Width)
