@@ -145,13 +145,13 @@ namespace Alphabet_Sub_360
                         continue;
 
                     if (dx > 0)
-                        position.X -= bounds.Right - tileBounds.Left;
+                        position.X = tileBounds.Left - bounds.Width / 2.0f;
                     else if (dx < 0)
-                        position.X += tileBounds.Right - bounds.Left;
+                        position.X = tileBounds.Right + bounds.Width / 2.0f;
                     else if (dy > 0)
-                        position.Y -= bounds.Bottom - tileBounds.Top;
+                        position.Y = tileBounds.Top;
                     else
-                        position.Y += tileBounds.Bottom - bounds.Top;
+                        position.Y = tileBounds.Bottom + bounds.Height;
                 }
             }
         }

@@ -1,0 +1,351 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace Alphabet_Sub_360
+{
+    [Collection("Game")]
+    public class LevelTests
+    {
+        GameFixture game;
+
+        public LevelTests(GameFixture game)
+        {
+            this.game = game;
+        }
+
+        /// <summary>
+        /// Picks a mode on the main menu with right presses, and plays it with A.
+        /// </summary>
+        TheGame StartFromMenu(int mode)
+        {
+            MainMenuScreen menu = new MainMenuScreen();
+            game.Show(null, new BackgroundScreen(), menu);
+            // Leaving a game clears the count that every level shares.
+            typeof(Level).GetField("letterCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+            for (int i = 0; i < mode; i++)
+                game.Frame(menu, GameFixture.Press(PlayerIndex.One, Buttons.DPadRight));
+            game.Frame(menu, GameFixture.Press(PlayerIndex.One, Buttons.A));
+            game.RunFrames(60);
+            return (TheGame)game.Screens.GetScreens().Single();
+        }
+
+        void Steer(TheGame screen, Vector2 left, Vector2 right, params Buttons[] buttons)
+        {
+            InputState input = new InputState();
+            input.CurrentGamePadStates[0] = new GamePadState(left, right, 0, 0, buttons);
+            game.Frame(screen, input);
+        }
+
+        void Steer(TheGame screen, int frames, params Buttons[] buttons)
+        {
+            for (int i = 0; i < frames; i++)
+                Steer(screen, Vector2.Zero, Vector2.Zero, buttons);
+        }
+
+        static Level LevelOf(TheGame screen)
+        {
+            return GameFixture.Field<Level>(screen, "level");
+        }
+
+        Level Make(params string[] rows)
+        {
+            Stream stream = new MemoryStream(Encoding.ASCII.GetBytes(string.Join("\n", rows)));
+            return new Level(game.Game.Services, stream, 0);
+        }
+
+        static void Near(Vector2 expected, Vector2 actual)
+        {
+            Assert.True((expected - actual).Length() < 0.01f, actual.ToString());
+        }
+
+        static Color Centre(Color[] pixels)
+        {
+            return pixels[360 * 1280 + 640];
+        }
+
+        [Fact]
+        public void EachModeLoadsItsFirstLevelBehindItsStartOverlay()
+        {
+            // Letters long, letters short, numbers long, numbers short.
+            int[] bubbles = { 26, 3, 20, 3 };
+            Color[] overlays = { new Color(60, 180, 90), new Color(40, 120, 60), new Color(150, 90, 200), new Color(100, 50, 150) };
+            for (int mode = 0; mode < 4; mode++)
+            {
+                TheGame screen = StartFromMenu(mode);
+                Level level = LevelOf(screen);
+                Assert.Equal(mode < 2, level.Abc_Game);
+                Assert.Equal(mode % 2 == 0, level.Long_Game);
+                Assert.Equal(bubbles[mode], GameFixture.Field<List<Letter>>(level, "letters").Count);
+                Assert.Equal(overlays[mode], Centre(game.Draw()));
+
+                // The clock waits for the first push.
+                Steer(screen, 5);
+                Assert.Equal(TimeSpan.FromMinutes(5), level.TimeRemaining);
+                Steer(screen, 2, Buttons.DPadUp);
+                Assert.True(level.TimeRemaining < TimeSpan.FromMinutes(5));
+                Assert.NotEqual(overlays[mode], Centre(game.Draw()));
+            }
+        }
+
+        [Fact]
+        public void SticksAndDPadSteerTheSubmarineAndTheCameraFollows()
+        {
+            TheGame screen = StartFromMenu(0);
+            Level level = LevelOf(screen);
+            Player player = level.Player;
+            Assert.Equal(new Vector2(60, 168), player.Position);
+
+            Steer(screen, new Vector2(1, 0), Vector2.Zero);
+            Near(new Vector2(64, 168), player.Position);
+            Assert.True(GameFixture.Field<Cue>(screen, "subMove").IsPlaying);
+
+            // The right stick wins; up on a stick is up on the screen.
+            Steer(screen, new Vector2(1, 0), new Vector2(0, 1));
+            Near(new Vector2(64, 164), player.Position);
+
+            // Under 0.15 is ignored.
+            Steer(screen, new Vector2(0.14f, 0), Vector2.Zero);
+            Near(new Vector2(64, 164), player.Position);
+
+            // A diagonal is no faster.
+            Steer(screen, 1, Buttons.DPadRight, Buttons.DPadDown);
+            Assert.Equal(4, (player.Position - new Vector2(64, 164)).Length(), 3);
+
+            // The sea floor (row 10) stops it.
+            Steer(screen, 40, Buttons.DPadDown);
+            Assert.Equal(240, player.Position.Y);
+
+            // The background sways and the bubbles bob.
+            float sway = GameFixture.Field<float>(level, "bounce2");
+            Letter bubble = GameFixture.Field<List<Letter>>(level, "letters")[0];
+            float bob = bubble.Position.Y;
+            Steer(screen, 10, Buttons.DPadRight);
+            Assert.NotEqual(sway, GameFixture.Field<float>(level, "bounce2"));
+            Assert.NotEqual(bob, bubble.Position.Y);
+
+            Steer(screen, 200, Buttons.DPadRight);
+            game.Draw();
+            Assert.True(GameFixture.Field<float>(level, "cameraPositionX") > 0);
+        }
+
+        [Fact]
+        public void TheLongGameSpeaksByCountAndTheShortGameTheLevelsOwn()
+        {
+            TheGame screen = StartFromMenu(0);
+            Level level = LevelOf(screen);
+            List<Letter> letters = GameFixture.Field<List<Letter>>(level, "letters");
+            Letter[] firstThree = letters.Take(3).ToArray();
+
+            Steer(screen, 45, Buttons.DPadRight);
+            Assert.Equal(3, level.LetterCount);
+            Assert.Equal(new[] { "A", "B", "C" }, firstThree.Select(l => GameFixture.Field<string>(l, "L")));
+
+            screen = StartFromMenu(1);
+            level = LevelOf(screen);
+            Letter first = GameFixture.Field<List<Letter>>(level, "letters")[0];
+            Steer(screen, 60, Buttons.DPadRight);
+            Assert.Equal("A", GameFixture.Field<string>(first, "L"));
+            Assert.Equal(0, level.LetterCount);
+        }
+
+        [Fact]
+        public void EnemiesPatrolAndTouchingOneRumblesUntilThreeSecondsAfter()
+        {
+            Level level = Make(
+                "#1......#",
+                "#....A..#",
+                "#########");
+            Enemy enemy = GameFixture.Field<List<Enemy>>(level, "enemies")[0];
+
+            // It swims left, turns at the wall and comes back.
+            float startX = enemy.Position.X;
+            for (int i = 0; i < 30; i++)
+                level.Update(game.Tick());
+            Assert.True(enemy.Position.X < startX);
+            for (int i = 0; i < 120; i++)
+                level.Update(game.Tick());
+            Assert.Equal(1, GameFixture.Field<int>(enemy, "direction"));
+
+            level.Player.Position = enemy.Position;
+            level.Update(game.Tick());
+            Assert.True(level.LeftMotor);
+
+            level.Player.Position = new Vector2(level.Player.Position.X, -100);
+            for (int i = 0; i < 170; i++)
+                level.Update(game.Tick());
+            Assert.True(level.LeftMotor);
+            for (int i = 0; i < 20; i++)
+                level.Update(game.Tick());
+            Assert.False(level.LeftMotor);
+        }
+
+        [Fact]
+        public void CrossingTheRightEdgeWinsAndADrainsToTheNextLevel()
+        {
+            TheGame screen = StartFromMenu(0);
+            Level level = LevelOf(screen);
+            Steer(screen, 1, Buttons.DPadUp);
+
+            // Short of all 26 letters, the edge is only a wall.
+            level.LetterCount = 25;
+            level.Player.Position = new Vector2(1500, 168);
+            Steer(screen, 10, Buttons.DPadRight);
+            Assert.False(level.ReachedExit);
+            Assert.Equal(1536, level.Player.BoundingRectangle.Right);
+
+            level.LetterCount = 26;
+            Steer(screen, 1, Buttons.DPadRight);
+            Assert.True(level.ReachedExit);
+            Steer(screen, 100);
+            Assert.Equal(TimeSpan.Zero, level.TimeRemaining);
+            Assert.Equal(new Color(60, 180, 90), Centre(game.Draw()));
+
+            game.Frame(screen, GameFixture.Press(PlayerIndex.One, Buttons.A));
+            Assert.Equal(1, GameFixture.Field<int>(screen, "levelIndex"));
+            Assert.False(LevelOf(screen).ReachedExit);
+        }
+
+        [Fact]
+        public void SinkingBelowTheLastRowDiesAndABringsANewLifeOrBTheMenu()
+        {
+            TheGame screen = StartFromMenu(0);
+            Level level = LevelOf(screen);
+            Steer(screen, 30, Buttons.DPadRight);
+
+            level.Player.Position = new Vector2(756, 200);
+            Steer(screen, 30, Buttons.DPadDown);
+            Assert.False(level.Player.IsAlive);
+            Assert.Equal(new Color(180, 40, 40), Centre(game.Draw()));
+
+            game.Frame(screen, GameFixture.Press(PlayerIndex.One, Buttons.A));
+            Assert.True(level.Player.IsAlive);
+            Assert.Equal(level.Start, level.Player.Position);
+            Assert.Equal(0, level.LetterCount);
+
+            level.Player.Position = new Vector2(756, 200);
+            Steer(screen, 30, Buttons.DPadDown);
+            game.Frame(screen, GameFixture.Press(PlayerIndex.One, Buttons.B));
+            game.RunFrames(80);
+            GameScreen[] screens = game.Screens.GetScreens();
+            Assert.IsType<BackgroundScreen>(screens[0]);
+            Assert.IsType<MainMenuScreen>(screens[1]);
+        }
+
+        [Fact]
+        public void ALevelFileNeedsEvenLinesKnownTilesAndOneStart()
+        {
+            Assert.Throws<Exception>(() => Make("1..", "...."));
+            Assert.Throws<NotSupportedException>(() => Make("1.?"));
+            Assert.Throws<NotSupportedException>(() => Make("..."));
+            Assert.Throws<NotSupportedException>(() => Make("1.1"));
+        }
+
+        [Fact]
+        public void TheLongGameTakesBubblesOnlyInListOrder()
+        {
+            // Listed column by column: a (above) comes before b.
+            Level level = Make(
+                "......a.",
+                "........",
+                "........",
+                "1.....b.");
+            level.Long_Game = true;
+            level.Abc_Game = true;
+            level.LetterCount = 0;
+            List<Letter> letters = GameFixture.Field<List<Letter>>(level, "letters");
+            Letter a = letters[0];
+
+            level.Player.Position = new Vector2(156, 96);
+            level.Update(game.Tick());
+            Assert.Equal(2, letters.Count);
+
+            level.Player.Position = new Vector2(156, 24);
+            level.Update(game.Tick());
+            Assert.Same(letters.Single(), letters[0]);
+            Assert.Equal("A", GameFixture.Field<string>(a, "L"));
+            Assert.Equal(1, level.LetterCount);
+        }
+
+        [Fact]
+        public void TheShortGameTakesAnyBubbleAndCountsTheExit()
+        {
+            Level level = Make(
+                "1.c...c...c.");
+            level.Short_Game = true;
+            level.Abc_Game = true;
+            level.LetterCount = 4;
+            List<Letter> letters = GameFixture.Field<List<Letter>>(level, "letters");
+            Letter last = letters[2];
+
+            level.Player.Position = new Vector2(252, 24);
+            level.Update(game.Tick());
+            Assert.Equal(2, letters.Count);
+            Assert.Equal("E", GameFixture.Field<string>(last, "L"));
+
+            level.Player.Position = new Vector2(270, 24);
+            level.Player.movement = new Vector2(1, 0);
+            level.Update(game.Tick());
+            Assert.True(level.ReachedExit);
+            Assert.Equal(5, level.LetterCount);
+            level.LetterCount = 0;
+        }
+
+        [Fact]
+        public void AfterTheExitTheClockDrainsTwoHundredTimesFasterAndStopsAtZero()
+        {
+            Level level = Make("1..");
+            level.Short_Game = true;
+            level.Player.Position = new Vector2(60, 24);
+            level.Player.movement = new Vector2(1, 0);
+            level.Update(game.Tick());
+            Assert.True(level.ReachedExit);
+            level.LetterCount = 0;
+
+            level.TimeRemaining = TimeSpan.FromSeconds(60);
+            level.Update(game.Tick());
+            Assert.Equal(TimeSpan.FromSeconds(57), level.TimeRemaining);
+
+            level.TimeRemaining = TimeSpan.FromSeconds(2.5);
+            level.Update(game.Tick());
+            Assert.Equal(TimeSpan.Zero, level.TimeRemaining);
+        }
+
+        [Fact]
+        public void TilesAndTheSidesBlockButTheTopIsOpen()
+        {
+            Level level = Make(
+                "........",
+                "........",
+                "1.......",
+                "....-...");
+
+            level.Player.movement = new Vector2(-1, 0);
+            level.Update(game.Tick());
+            Assert.Equal(16, level.Player.BoundingRectangle.Left + 16);
+
+            level.Player.Position = new Vector2(108, 60);
+            for (int i = 0; i < 10; i++)
+            {
+                level.Player.movement = new Vector2(0, 1);
+                level.Update(game.Tick());
+            }
+            Assert.Equal(72, level.Player.Position.Y);
+
+            for (int i = 0; i < 30; i++)
+            {
+                level.Player.movement = new Vector2(0, -1);
+                level.Update(game.Tick());
+            }
+            Assert.True(level.Player.Position.Y < 0);
+            Assert.True(level.Player.IsAlive);
+        }
+    }
+}
