@@ -83,6 +83,35 @@ namespace Alphabet_Sub_360
         }
 
         /// <summary>
+        /// Picks a mode on the main menu with right presses, and plays it with A.
+        /// </summary>
+        internal TheGame StartFromMenu(int mode)
+        {
+            MainMenuScreen menu = new MainMenuScreen();
+            Show(null, new BackgroundScreen(), menu);
+            // Leaving a game clears the count that every level shares.
+            typeof(Level).GetField("letterCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+            for (int i = 0; i < mode; i++)
+                Frame(menu, Press(PlayerIndex.One, Buttons.DPadRight));
+            Frame(menu, Press(PlayerIndex.One, Buttons.A));
+            RunFrames(60);
+            return (TheGame)Screens.GetScreens().Single();
+        }
+
+        internal void Steer(TheGame screen, Vector2 left, Vector2 right, params Buttons[] buttons)
+        {
+            InputState input = new InputState();
+            input.CurrentGamePadStates[0] = new GamePadState(left, right, 0, 0, buttons);
+            Frame(screen, input);
+        }
+
+        internal void Steer(TheGame screen, int frames, params Buttons[] buttons)
+        {
+            for (int i = 0; i < frames; i++)
+                Steer(screen, Vector2.Zero, Vector2.Zero, buttons);
+        }
+
+        /// <summary>
         /// Draws the screens into a target and reads back the colour at a point.
         /// </summary>
         internal Color[] Draw()

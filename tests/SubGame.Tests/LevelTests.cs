@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
@@ -19,35 +18,6 @@ namespace Alphabet_Sub_360
         public LevelTests(GameFixture game)
         {
             this.game = game;
-        }
-
-        /// <summary>
-        /// Picks a mode on the main menu with right presses, and plays it with A.
-        /// </summary>
-        TheGame StartFromMenu(int mode)
-        {
-            MainMenuScreen menu = new MainMenuScreen();
-            game.Show(null, new BackgroundScreen(), menu);
-            // Leaving a game clears the count that every level shares.
-            typeof(Level).GetField("letterCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
-            for (int i = 0; i < mode; i++)
-                game.Frame(menu, GameFixture.Press(PlayerIndex.One, Buttons.DPadRight));
-            game.Frame(menu, GameFixture.Press(PlayerIndex.One, Buttons.A));
-            game.RunFrames(60);
-            return (TheGame)game.Screens.GetScreens().Single();
-        }
-
-        void Steer(TheGame screen, Vector2 left, Vector2 right, params Buttons[] buttons)
-        {
-            InputState input = new InputState();
-            input.CurrentGamePadStates[0] = new GamePadState(left, right, 0, 0, buttons);
-            game.Frame(screen, input);
-        }
-
-        void Steer(TheGame screen, int frames, params Buttons[] buttons)
-        {
-            for (int i = 0; i < frames; i++)
-                Steer(screen, Vector2.Zero, Vector2.Zero, buttons);
         }
 
         static Level LevelOf(TheGame screen)
@@ -79,7 +49,7 @@ namespace Alphabet_Sub_360
             Color[] overlays = { new Color(60, 180, 90), new Color(40, 120, 60), new Color(150, 90, 200), new Color(100, 50, 150) };
             for (int mode = 0; mode < 4; mode++)
             {
-                TheGame screen = StartFromMenu(mode);
+                TheGame screen = game.StartFromMenu(mode);
                 Level level = LevelOf(screen);
                 Assert.Equal(mode < 2, level.Abc_Game);
                 Assert.Equal(mode % 2 == 0, level.Long_Game);
@@ -87,9 +57,9 @@ namespace Alphabet_Sub_360
                 Assert.Equal(overlays[mode], Centre(game.Draw()));
 
                 // The clock waits for the first push.
-                Steer(screen, 5);
+                game.Steer(screen, 5);
                 Assert.Equal(TimeSpan.FromMinutes(5), level.TimeRemaining);
-                Steer(screen, 2, Buttons.DPadUp);
+                game.Steer(screen, 2, Buttons.DPadUp);
                 Assert.True(level.TimeRemaining < TimeSpan.FromMinutes(5));
                 Assert.NotEqual(overlays[mode], Centre(game.Draw()));
             }
@@ -98,40 +68,40 @@ namespace Alphabet_Sub_360
         [Fact]
         public void SticksAndDPadSteerTheSubmarineAndTheCameraFollows()
         {
-            TheGame screen = StartFromMenu(0);
+            TheGame screen = game.StartFromMenu(0);
             Level level = LevelOf(screen);
             Player player = level.Player;
             Assert.Equal(new Vector2(60, 168), player.Position);
 
-            Steer(screen, new Vector2(1, 0), Vector2.Zero);
+            game.Steer(screen, new Vector2(1, 0), Vector2.Zero);
             Near(new Vector2(64, 168), player.Position);
             Assert.True(GameFixture.Field<Cue>(screen, "subMove").IsPlaying);
 
             // The right stick wins; up on a stick is up on the screen.
-            Steer(screen, new Vector2(1, 0), new Vector2(0, 1));
+            game.Steer(screen, new Vector2(1, 0), new Vector2(0, 1));
             Near(new Vector2(64, 164), player.Position);
 
             // Under 0.15 is ignored.
-            Steer(screen, new Vector2(0.14f, 0), Vector2.Zero);
+            game.Steer(screen, new Vector2(0.14f, 0), Vector2.Zero);
             Near(new Vector2(64, 164), player.Position);
 
             // A diagonal is no faster.
-            Steer(screen, 1, Buttons.DPadRight, Buttons.DPadDown);
+            game.Steer(screen, 1, Buttons.DPadRight, Buttons.DPadDown);
             Assert.Equal(4, (player.Position - new Vector2(64, 164)).Length(), 3);
 
             // The sea floor (row 10) stops it.
-            Steer(screen, 40, Buttons.DPadDown);
+            game.Steer(screen, 40, Buttons.DPadDown);
             Assert.Equal(240, player.Position.Y);
 
             // The background sways and the bubbles bob.
             float sway = GameFixture.Field<float>(level, "bounce2");
             Letter bubble = GameFixture.Field<List<Letter>>(level, "letters")[0];
             float bob = bubble.Position.Y;
-            Steer(screen, 10, Buttons.DPadRight);
+            game.Steer(screen, 10, Buttons.DPadRight);
             Assert.NotEqual(sway, GameFixture.Field<float>(level, "bounce2"));
             Assert.NotEqual(bob, bubble.Position.Y);
 
-            Steer(screen, 200, Buttons.DPadRight);
+            game.Steer(screen, 200, Buttons.DPadRight);
             game.Draw();
             Assert.True(GameFixture.Field<float>(level, "cameraPositionX") > 0);
         }
@@ -139,19 +109,19 @@ namespace Alphabet_Sub_360
         [Fact]
         public void TheLongGameSpeaksByCountAndTheShortGameTheLevelsOwn()
         {
-            TheGame screen = StartFromMenu(0);
+            TheGame screen = game.StartFromMenu(0);
             Level level = LevelOf(screen);
             List<Letter> letters = GameFixture.Field<List<Letter>>(level, "letters");
             Letter[] firstThree = letters.Take(3).ToArray();
 
-            Steer(screen, 45, Buttons.DPadRight);
+            game.Steer(screen, 45, Buttons.DPadRight);
             Assert.Equal(3, level.LetterCount);
             Assert.Equal(new[] { "A", "B", "C" }, firstThree.Select(l => GameFixture.Field<string>(l, "L")));
 
-            screen = StartFromMenu(1);
+            screen = game.StartFromMenu(1);
             level = LevelOf(screen);
             Letter first = GameFixture.Field<List<Letter>>(level, "letters")[0];
-            Steer(screen, 60, Buttons.DPadRight);
+            game.Steer(screen, 60, Buttons.DPadRight);
             Assert.Equal("A", GameFixture.Field<string>(first, "L"));
             Assert.Equal(0, level.LetterCount);
         }
@@ -190,21 +160,21 @@ namespace Alphabet_Sub_360
         [Fact]
         public void CrossingTheRightEdgeWinsAndADrainsToTheNextLevel()
         {
-            TheGame screen = StartFromMenu(0);
+            TheGame screen = game.StartFromMenu(0);
             Level level = LevelOf(screen);
-            Steer(screen, 1, Buttons.DPadUp);
+            game.Steer(screen, 1, Buttons.DPadUp);
 
             // Short of all 26 letters, the edge is only a wall.
             level.LetterCount = 25;
             level.Player.Position = new Vector2(1500, 168);
-            Steer(screen, 10, Buttons.DPadRight);
+            game.Steer(screen, 10, Buttons.DPadRight);
             Assert.False(level.ReachedExit);
             Assert.Equal(1536, level.Player.BoundingRectangle.Right);
 
             level.LetterCount = 26;
-            Steer(screen, 1, Buttons.DPadRight);
+            game.Steer(screen, 1, Buttons.DPadRight);
             Assert.True(level.ReachedExit);
-            Steer(screen, 100);
+            game.Steer(screen, 100);
             Assert.Equal(TimeSpan.Zero, level.TimeRemaining);
             Assert.Equal(new Color(60, 180, 90), Centre(game.Draw()));
 
@@ -216,12 +186,12 @@ namespace Alphabet_Sub_360
         [Fact]
         public void SinkingBelowTheLastRowDiesAndABringsANewLifeOrBTheMenu()
         {
-            TheGame screen = StartFromMenu(0);
+            TheGame screen = game.StartFromMenu(0);
             Level level = LevelOf(screen);
-            Steer(screen, 30, Buttons.DPadRight);
+            game.Steer(screen, 30, Buttons.DPadRight);
 
             level.Player.Position = new Vector2(756, 200);
-            Steer(screen, 30, Buttons.DPadDown);
+            game.Steer(screen, 30, Buttons.DPadDown);
             Assert.False(level.Player.IsAlive);
             Assert.Equal(new Color(180, 40, 40), Centre(game.Draw()));
 
@@ -231,7 +201,7 @@ namespace Alphabet_Sub_360
             Assert.Equal(0, level.LetterCount);
 
             level.Player.Position = new Vector2(756, 200);
-            Steer(screen, 30, Buttons.DPadDown);
+            game.Steer(screen, 30, Buttons.DPadDown);
             game.Frame(screen, GameFixture.Press(PlayerIndex.One, Buttons.B));
             game.RunFrames(80);
             GameScreen[] screens = game.Screens.GetScreens();
