@@ -112,7 +112,7 @@ namespace Alphabet_Sub_360
         }
 
         /// <summary>
-        /// Draws the screens into a target and reads back the colour at a point.
+        /// Draws the screens into a target and reads back its pixels.
         /// </summary>
         internal Color[] Draw()
         {
@@ -127,6 +127,16 @@ namespace Alphabet_Sub_360
                 target.GetData(pixels);
                 return pixels;
             }
+        }
+
+        internal static Color At(Color[] pixels, int x, int y)
+        {
+            return pixels[y * 1280 + x];
+        }
+
+        internal static Level LevelOf(TheGame screen)
+        {
+            return Field<Level>(screen, "level");
         }
 
         /// <summary>

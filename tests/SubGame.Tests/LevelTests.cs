@@ -20,11 +20,6 @@ namespace Alphabet_Sub_360
             this.game = game;
         }
 
-        static Level LevelOf(TheGame screen)
-        {
-            return GameFixture.Field<Level>(screen, "level");
-        }
-
         Level Make(params string[] rows)
         {
             Stream stream = new MemoryStream(Encoding.ASCII.GetBytes(string.Join("\n", rows)));
@@ -36,11 +31,6 @@ namespace Alphabet_Sub_360
             Assert.True((expected - actual).Length() < 0.01f, actual.ToString());
         }
 
-        static Color Centre(Color[] pixels)
-        {
-            return pixels[360 * 1280 + 640];
-        }
-
         [Fact]
         public void EachModeLoadsItsFirstLevelBehindItsStartOverlay()
         {
@@ -50,18 +40,18 @@ namespace Alphabet_Sub_360
             for (int mode = 0; mode < 4; mode++)
             {
                 TheGame screen = game.StartFromMenu(mode);
-                Level level = LevelOf(screen);
+                Level level = GameFixture.LevelOf(screen);
                 Assert.Equal(mode < 2, level.Abc_Game);
                 Assert.Equal(mode % 2 == 0, level.Long_Game);
                 Assert.Equal(bubbles[mode], GameFixture.Field<List<Letter>>(level, "letters").Count);
-                Assert.Equal(overlays[mode], Centre(game.Draw()));
+                Assert.Equal(overlays[mode], GameFixture.At(game.Draw(), 640, 360));
 
                 // The clock waits for the first push.
                 game.Steer(screen, 5);
                 Assert.Equal(TimeSpan.FromMinutes(5), level.TimeRemaining);
                 game.Steer(screen, 2, Buttons.DPadUp);
                 Assert.True(level.TimeRemaining < TimeSpan.FromMinutes(5));
-                Assert.NotEqual(overlays[mode], Centre(game.Draw()));
+                Assert.NotEqual(overlays[mode], GameFixture.At(game.Draw(), 640, 360));
             }
         }
 
@@ -69,7 +59,7 @@ namespace Alphabet_Sub_360
         public void SticksAndDPadSteerTheSubmarineAndTheCameraFollows()
         {
             TheGame screen = game.StartFromMenu(0);
-            Level level = LevelOf(screen);
+            Level level = GameFixture.LevelOf(screen);
             Player player = level.Player;
             Assert.Equal(new Vector2(60, 168), player.Position);
 
@@ -110,7 +100,7 @@ namespace Alphabet_Sub_360
         public void TheLongGameSpeaksByCountAndTheShortGameTheLevelsOwn()
         {
             TheGame screen = game.StartFromMenu(0);
-            Level level = LevelOf(screen);
+            Level level = GameFixture.LevelOf(screen);
             List<Letter> letters = GameFixture.Field<List<Letter>>(level, "letters");
             Letter[] firstThree = letters.Take(3).ToArray();
 
@@ -119,7 +109,7 @@ namespace Alphabet_Sub_360
             Assert.Equal(new[] { "A", "B", "C" }, firstThree.Select(l => GameFixture.Field<string>(l, "L")));
 
             screen = game.StartFromMenu(1);
-            level = LevelOf(screen);
+            level = GameFixture.LevelOf(screen);
             Letter first = GameFixture.Field<List<Letter>>(level, "letters")[0];
             game.Steer(screen, 60, Buttons.DPadRight);
             Assert.Equal("A", GameFixture.Field<string>(first, "L"));
@@ -158,10 +148,25 @@ namespace Alphabet_Sub_360
         }
 
         [Fact]
+        public void GrassAndTheExitStepTheirFramesAsTheLevelPlays()
+        {
+            Level level = Make("1.~X.");
+            List<AnimatedTile> tiles = GameFixture.Field<List<AnimatedTile>>(level, "animatedTiles");
+
+            // Two frames of 0.15 s each, looping.
+            for (int i = 0; i < 10; i++)
+                level.Update(game.Tick());
+            Assert.All(tiles, t => Assert.Equal(1, GameFixture.Field<AnimationPlayer>(t, "sprite").FrameIndex));
+            for (int i = 0; i < 9; i++)
+                level.Update(game.Tick());
+            Assert.All(tiles, t => Assert.Equal(0, GameFixture.Field<AnimationPlayer>(t, "sprite").FrameIndex));
+        }
+
+        [Fact]
         public void CrossingTheRightEdgeWinsAndADrainsToTheNextLevel()
         {
             TheGame screen = game.StartFromMenu(0);
-            Level level = LevelOf(screen);
+            Level level = GameFixture.LevelOf(screen);
             game.Steer(screen, 1, Buttons.DPadUp);
 
             // Short of all 26 letters, the edge is only a wall.
@@ -176,24 +181,24 @@ namespace Alphabet_Sub_360
             Assert.True(level.ReachedExit);
             game.Steer(screen, 100);
             Assert.Equal(TimeSpan.Zero, level.TimeRemaining);
-            Assert.Equal(new Color(60, 180, 90), Centre(game.Draw()));
+            Assert.Equal(new Color(60, 180, 90), GameFixture.At(game.Draw(), 640, 360));
 
             game.Frame(screen, GameFixture.Press(PlayerIndex.One, Buttons.A));
             Assert.Equal(1, GameFixture.Field<int>(screen, "levelIndex"));
-            Assert.False(LevelOf(screen).ReachedExit);
+            Assert.False(GameFixture.LevelOf(screen).ReachedExit);
         }
 
         [Fact]
         public void SinkingBelowTheLastRowDiesAndABringsANewLifeOrBTheMenu()
         {
             TheGame screen = game.StartFromMenu(0);
-            Level level = LevelOf(screen);
+            Level level = GameFixture.LevelOf(screen);
             game.Steer(screen, 30, Buttons.DPadRight);
 
             level.Player.Position = new Vector2(756, 200);
             game.Steer(screen, 30, Buttons.DPadDown);
             Assert.False(level.Player.IsAlive);
-            Assert.Equal(new Color(180, 40, 40), Centre(game.Draw()));
+            Assert.Equal(new Color(180, 40, 40), GameFixture.At(game.Draw(), 640, 360));
 
             game.Frame(screen, GameFixture.Press(PlayerIndex.One, Buttons.A));
             Assert.True(level.Player.IsAlive);

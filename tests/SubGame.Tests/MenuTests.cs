@@ -28,11 +28,6 @@ namespace Alphabet_Sub_360
             game.Frame(screen, GameFixture.Press(PlayerIndex.One, buttons));
         }
 
-        static Color At(Color[] pixels, int x, int y)
-        {
-            return pixels[y * 1280 + x];
-        }
-
         [Fact]
         public void StartPutsTheMainMenuOnScreenWithItsMusic()
         {
@@ -48,13 +43,13 @@ namespace Alphabet_Sub_360
 
             // Row 1 shows letters-long in green, with the sound icon below it, then the
             // instructions row in blue and, in trial, the orange trial exit row.
-            Color mode = At(pixels, 640, 275);
+            Color mode = GameFixture.At(pixels, 640, 275);
             Assert.True(mode.G > 150 && mode.R < 100, mode.ToString());
-            Color rightArrow = At(pixels, 430, 275);
+            Color rightArrow = GameFixture.At(pixels, 430, 275);
             Assert.True(rightArrow.G > rightArrow.R && rightArrow.G > 20, rightArrow.ToString());
-            Assert.Equal(new Color(250, 250, 80), At(pixels, 470, 341));
-            Assert.Equal(new Color(90, 160, 220), At(pixels, 640, 401));
-            Assert.Equal(new Color(230, 150, 40), At(pixels, 640, 464));
+            Assert.Equal(new Color(250, 250, 80), GameFixture.At(pixels, 470, 341));
+            Assert.Equal(new Color(90, 160, 220), GameFixture.At(pixels, 640, 401));
+            Assert.Equal(new Color(230, 150, 40), GameFixture.At(pixels, 640, 464));
         }
 
         [Fact]
@@ -105,7 +100,7 @@ namespace Alphabet_Sub_360
 
             Press(menu, Buttons.X);
             Assert.True(game.Screens.SoundMuted);
-            Assert.Equal(new Color(110, 110, 110), At(game.Draw(), 470, 341));
+            Assert.Equal(new Color(110, 110, 110), GameFixture.At(game.Draw(), 470, 341));
 
             Press(menu, Buttons.X);
             Assert.False(game.Screens.SoundMuted);
@@ -120,7 +115,7 @@ namespace Alphabet_Sub_360
             Press(menu, Buttons.DPadDown);
             Press(menu, Buttons.A);
             Assert.True(GameFixture.Field<bool>(menu, "showInstructions"));
-            Assert.Equal(new Color(240, 230, 200), At(game.Draw(), 640, 500));
+            Assert.Equal(new Color(240, 230, 200), GameFixture.At(game.Draw(), 640, 500));
 
             Press(menu, Buttons.B);
             Assert.False(GameFixture.Field<bool>(menu, "showInstructions"));

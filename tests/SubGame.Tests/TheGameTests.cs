@@ -22,16 +22,6 @@ namespace Alphabet_Sub_360
             this.game = game;
         }
 
-        static Level LevelOf(TheGame screen)
-        {
-            return GameFixture.Field<Level>(screen, "level");
-        }
-
-        static Color At(Color[] pixels, int x, int y)
-        {
-            return pixels[y * 1280 + x];
-        }
-
         void Press(TheGame screen, Buttons button)
         {
             game.Frame(screen, GameFixture.Press(PlayerIndex.One, button));
@@ -54,14 +44,14 @@ namespace Alphabet_Sub_360
         public void StartPausesAndFreezesTheLevelAUnpausesAndBLeavesToTheMenu()
         {
             TheGame screen = game.StartFromMenu(0);
-            Level level = LevelOf(screen);
+            Level level = GameFixture.LevelOf(screen);
             game.Steer(screen, 1, Buttons.DPadRight);
 
             Press(screen, Buttons.Start);
             TimeSpan frozen = level.TimeRemaining;
             game.Steer(screen, 10, Buttons.DPadRight);
             Assert.Equal(frozen, level.TimeRemaining);
-            Assert.Equal(PauseGrey, At(game.Draw(), 640, 360));
+            Assert.Equal(PauseGrey, GameFixture.At(game.Draw(), 640, 360));
 
             Press(screen, Buttons.A);
             game.Steer(screen, 1, Buttons.DPadRight);
@@ -82,13 +72,13 @@ namespace Alphabet_Sub_360
         public void WhenTimeRunsOutAGivesFiveMinutesAndBLeaves()
         {
             TheGame screen = game.StartFromMenu(2);
-            Level level = LevelOf(screen);
+            Level level = GameFixture.LevelOf(screen);
             game.Steer(screen, 1, Buttons.DPadRight);
 
             level.TimeRemaining = TimeSpan.FromSeconds(0.01);
             game.Steer(screen, 1, Buttons.DPadRight);
             Assert.Equal(TimeSpan.Zero, level.TimeRemaining);
-            Assert.Equal(PauseGrey, At(game.Draw(), 640, 360));
+            Assert.Equal(PauseGrey, GameFixture.At(game.Draw(), 640, 360));
 
             Press(screen, Buttons.A);
             Assert.True(level.TimeRemaining > TimeSpan.FromSeconds(299));
@@ -108,13 +98,13 @@ namespace Alphabet_Sub_360
             for (int index = 0; index < 10; index++)
             {
                 Assert.Equal(index, GameFixture.Field<int>(screen, "levelIndex"));
-                Level level = LevelOf(screen);
+                Level level = GameFixture.LevelOf(screen);
                 level.LetterCount = 26;
                 level.Player.Position = new Vector2(1500, 168);
                 game.Steer(screen, 120, Buttons.DPadRight);
                 Assert.Equal(TimeSpan.Zero, level.TimeRemaining);
 
-                Color overlay = At(game.Draw(), 640, 360);
+                Color overlay = GameFixture.At(game.Draw(), 640, 360);
                 if (index < 9)
                     Assert.Equal(new Color(60, 180, 90), overlay);
                 else
@@ -138,11 +128,11 @@ namespace Alphabet_Sub_360
             Assert.Equal(3, GameFixture.Field<int>(screen, "numberOfLevels_LS"));
             game.Steer(screen, 1, Buttons.DPadRight);
             Assert.Equal(26, GameFixture.Field<int>(screen, "numberOfLevels_LS"));
-            Assert.Equal(BannerOrange, At(game.Draw(), 640, 100));
+            Assert.Equal(BannerOrange, GameFixture.At(game.Draw(), 640, 100));
 
             Press(screen, Buttons.Y);
             Assert.True(GameFixture.Field<bool>(screen, "pauseOverlayActive"));
-            Assert.Equal(new Color(240, 120, 160), At(game.Draw(), 640, 360));
+            Assert.Equal(new Color(240, 120, 160), GameFixture.At(game.Draw(), 640, 360));
 
             Press(screen, Buttons.A);
             Assert.False(GameFixture.Field<bool>(screen, "niggleModeOverlay"));
@@ -161,11 +151,11 @@ namespace Alphabet_Sub_360
             {
                 game.Show(null, new BackgroundScreen(), new MainMenuScreen());
                 game.RunFrames(40);
-                Assert.Equal(new Color(220, 90, 90), At(game.Draw(), 640, 464));
+                Assert.Equal(new Color(220, 90, 90), GameFixture.At(game.Draw(), 640, 464));
 
                 TheGame screen = game.StartFromMenu(0);
                 game.Steer(screen, 1, Buttons.DPadRight);
-                Assert.NotEqual(BannerOrange, At(game.Draw(), 640, 100));
+                Assert.NotEqual(BannerOrange, GameFixture.At(game.Draw(), 640, 100));
             }
             finally
             {
@@ -177,7 +167,7 @@ namespace Alphabet_Sub_360
         public void TouchingAnEnemyInPlaySetsTheLeftMotor()
         {
             TheGame screen = game.StartFromMenu(0);
-            Level level = LevelOf(screen);
+            Level level = GameFixture.LevelOf(screen);
             game.Steer(screen, 1, Buttons.DPadRight);
             Enemy enemy = GameFixture.Field<List<Enemy>>(level, "enemies")[0];
 
