@@ -24,11 +24,6 @@ namespace Alphabet_Sub_360
         Animation swimAnimation;
         AnimationPlayer sprite;
 
-        public Level Level
-        {
-            get { return level; }
-        }
-
         public Vector2 Position
         {
             get { return position; }
@@ -63,7 +58,7 @@ namespace Alphabet_Sub_360
             int tileX = (int)Math.Floor(aheadX / Tile.Width);
             int tileY = (int)Math.Floor((position.Y - swimAnimation.FrameHeight / 2.0f) / Tile.Height);
 
-            if (Level.GetCollision(tileX, tileY) == TileCollision.Impassable)
+            if (level.GetCollision(tileX, tileY) == TileCollision.Impassable)
                 direction = -direction;
             else
                 position.X += direction * step;

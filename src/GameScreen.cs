@@ -61,14 +61,6 @@ namespace Alphabet_Sub_360
         }
 
         /// <summary>
-        /// Set by ExitScreen: the screen slides off and then removes itself.
-        /// </summary>
-        public bool IsExiting
-        {
-            get { return isExiting; }
-        }
-
-        /// <summary>
         /// True while the screen is coming on or shown and no other screen has the focus.
         /// </summary>
         public bool IsActive

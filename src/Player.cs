@@ -29,11 +29,6 @@ namespace Alphabet_Sub_360
         AnimationPlayer sprite;
         SpriteEffects flip = SpriteEffects.None;
 
-        public Level Level
-        {
-            get { return level; }
-        }
-
         public bool IsAlive
         {
             get { return isAlive; }
@@ -136,10 +131,10 @@ namespace Alphabet_Sub_360
             {
                 for (int x = leftTile; x <= rightTile; ++x)
                 {
-                    if (Level.GetCollision(x, y) != TileCollision.Impassable)
+                    if (level.GetCollision(x, y) != TileCollision.Impassable)
                         continue;
 
-                    Rectangle tileBounds = Level.GetBounds(x, y);
+                    Rectangle tileBounds = level.GetBounds(x, y);
                     bounds = BoundingRectangle;
                     if (!tileBounds.Intersects(bounds))
                         continue;
