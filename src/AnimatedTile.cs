@@ -8,17 +8,14 @@ namespace Alphabet_Sub_360
     /// </summary>
     class AnimatedTile
     {
-        Level level;
         Vector2 position;
-        Animation animation;
         AnimationPlayer sprite;
 
         public AnimatedTile(Level level, Vector2 position, string spriteSet)
         {
-            this.level = level;
             this.position = position;
 
-            animation = new Animation(level.Content.Load<Texture2D>("Sprites/" + spriteSet), 0.15f, true);
+            Animation animation = new Animation(level.Content.Load<Texture2D>("Sprites/" + spriteSet), 0.15f, true);
             sprite.PlayAnimation(animation);
         }
 

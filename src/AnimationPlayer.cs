@@ -33,6 +33,16 @@ namespace Alphabet_Sub_360
         }
 
         /// <summary>
+        /// The rectangle a frame covers when drawn at the given position.
+        /// </summary>
+        public Rectangle GetBounds(Vector2 position)
+        {
+            return new Rectangle((int)Math.Round(position.X - Origin.X),
+                                 (int)Math.Round(position.Y - Origin.Y),
+                                 Animation.FrameWidth, Animation.FrameHeight);
+        }
+
+        /// <summary>
         /// Starts the animation from its first frame, unless it is already playing.
         /// </summary>
         public void PlayAnimation(Animation animation)

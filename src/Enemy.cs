@@ -31,13 +31,7 @@ namespace Alphabet_Sub_360
 
         public Rectangle BoundingRectangle
         {
-            get
-            {
-                int width = swimAnimation.FrameWidth;
-                int height = swimAnimation.FrameHeight;
-                return new Rectangle((int)Math.Round(position.X - width / 2.0f),
-                                     (int)Math.Round(position.Y - height), width, height);
-            }
+            get { return sprite.GetBounds(position); }
         }
 
         public Enemy(Level level, Vector2 position, string spriteSet)

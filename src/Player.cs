@@ -48,13 +48,7 @@ namespace Alphabet_Sub_360
 
         public Rectangle BoundingRectangle
         {
-            get
-            {
-                int width = subAnimation.FrameWidth;
-                int height = subAnimation.FrameHeight;
-                return new Rectangle((int)Math.Round(position.X - width / 2.0f),
-                                     (int)Math.Round(position.Y - height), width, height);
-            }
+            get { return sprite.GetBounds(position); }
         }
 
         public Player(Level level, Vector2 position)
