@@ -40,6 +40,7 @@ namespace Alphabet_Sub_360
         public bool long_game = false;
 
         List<Letter> letters = new List<Letter>();
+        List<Letter> startLetters;
 
         private List<Enemy> enemies = new List<Enemy>();
 
@@ -56,9 +57,11 @@ namespace Alphabet_Sub_360
         private float cameraPositionY;
         /// <summary>
         /// This is static, so the count is shared by every Level and carries over into the next
-        /// level. It is reset only by a long-game exit and by StartNewLife.
+        /// level. It is reset only by a long-game exit; StartNewLife sets it back to
+        /// startLetterCount, the count the level began with.
         /// </summary>
         static int letterCount = 0;
+        int startLetterCount;
         public int LetterCount
         {
             set { letterCount = value; }
@@ -102,6 +105,8 @@ namespace Alphabet_Sub_360
             timeRemaining = TimeSpan.FromMinutes(5.0);
 
             LoadTiles(fileStream);
+            startLetters = new List<Letter>(letters);
+            startLetterCount = letterCount;
 
             // Layers 0 to 4 are drawn behind the tiles, and layer 5 is drawn over the player. The
             // last argument differs per layer.
@@ -548,9 +553,10 @@ namespace Alphabet_Sub_360
         {
             this.Player.Reset(start);
 
-            // The count restarts with each new life, so letters already collected must be
-            // collected again.
-            letterCount = 0;
+            // The count goes back to where the level began, and the letters already collected
+            // are put back, so they must be collected again.
+            letterCount = startLetterCount;
+            letters = new List<Letter>(startLetters);
         }
 
         // Draw

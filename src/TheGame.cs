@@ -148,6 +148,14 @@ namespace Alphabet_Sub_360
             startOverlayNS.Dispose();
             pauseOverlay.Dispose();
             boughtOverlay.Dispose();
+
+            // The level, both cues and the rest of the screen's content, the trial banner too.
+            level.Dispose();
+            cueMusic.Stop(AudioStopOptions.Immediate);
+            cueMusic.Dispose();
+            subMove.Stop(AudioStopOptions.Immediate);
+            subMove.Dispose();
+            content.Unload();
         }
 
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
@@ -295,19 +303,21 @@ namespace Alphabet_Sub_360
             if (input.ContinuePressed(ControllingPlayer))
             {
 
-                // Continue on the final level of the current category returns to the main menu.
-                // This is skipped while a pause overlay is up, because that press only closes the
-                // overlay.
+                // Continue on the final level of the current category returns to the main menu,
+                // once that level is won and its clock has drained. This is skipped while a pause
+                // overlay is up, because that press only closes the overlay.
                 if (ScreenManager.NUM_GAME && !pauseOverlayActive)
                 {
-                    if (levelIndex == numberOfLevels_NL - 1 && ScreenManager.LONG_GAME || levelIndex == numberOfLevels_NS - 1 && ScreenManager.SHORT_GAME)
+                    if ((levelIndex == numberOfLevels_NL - 1 && ScreenManager.LONG_GAME || levelIndex == numberOfLevels_NS - 1 && ScreenManager.SHORT_GAME)
+                        && level.ReachedExit && level.TimeRemaining == TimeSpan.Zero)
                     {
                         ExitThisScreen();
                     }
                 }
                 else if (ScreenManager.ABC_GAME && !pauseOverlayActive)
                 {
-                    if (levelIndex == numberOfLevels_LL - 1 && ScreenManager.LONG_GAME || levelIndex == numberOfLevels_LS - 1 && ScreenManager.SHORT_GAME)
+                    if ((levelIndex == numberOfLevels_LL - 1 && ScreenManager.LONG_GAME || levelIndex == numberOfLevels_LS - 1 && ScreenManager.SHORT_GAME)
+                        && level.ReachedExit && level.TimeRemaining == TimeSpan.Zero)
                     {
                         ExitThisScreen();
                     }
@@ -414,11 +424,6 @@ namespace Alphabet_Sub_360
                 if (level.Player.movement.Length() > 0)
                     startOverlayGone = true;
 
-                // The previous-press flags are stored only on frames where the player can steer.
-                // On other frames the edge check compares against an older value.
-                wasContinuePressed = continuePressed;
-                wasExitPressed = exitPressed;
-
                 // The right motor rumble replaces the left when both flags are set, because the
                 // later call overwrites the earlier one.
                 if (level.leftMotor)
@@ -446,6 +451,11 @@ namespace Alphabet_Sub_360
                     }
                 }
             }
+
+            // The previous-press flags are stored on every frame, so the edge check always
+            // compares against the frame before.
+            wasContinuePressed = continuePressed;
+            wasExitPressed = exitPressed;
         }
 
 

@@ -194,16 +194,21 @@ namespace Alphabet_Sub_360
             TheGame screen = game.StartFromMenu(0);
             Level level = GameFixture.LevelOf(screen);
             game.Steer(screen, 30, Buttons.DPadRight);
+            Assert.True(level.LetterCount > 0);
 
+            // A is pressed on every frame, the last one before the death too.
             level.Player.Position = new Vector2(756, 200);
-            game.Steer(screen, 30, Buttons.DPadDown);
+            game.Steer(screen, 30, Buttons.A, Buttons.DPadDown);
             Assert.False(level.Player.IsAlive);
             Assert.Equal(new Color(180, 40, 40), GameFixture.At(game.Draw(), 640, 360));
 
+            game.Steer(screen, 1);
             game.Frame(screen, GameFixture.Press(PlayerIndex.One, Buttons.A));
             Assert.True(level.Player.IsAlive);
             Assert.Equal(level.Start, level.Player.Position);
+            // The count starts again, and so do the bubbles already taken.
             Assert.Equal(0, level.LetterCount);
+            Assert.Equal(26, GameFixture.Field<List<Letter>>(level, "letters").Count);
 
             level.Player.Position = new Vector2(756, 200);
             game.Steer(screen, 30, Buttons.DPadDown);
@@ -252,11 +257,12 @@ namespace Alphabet_Sub_360
         [Fact]
         public void TheShortGameTakesAnyBubbleAndCountsTheExit()
         {
+            // Four levels won: the count carries into the next one.
+            Make("1..").LetterCount = 4;
             Level level = Make(
                 "1.c...c...c.");
             level.Short_Game = true;
             level.Abc_Game = true;
-            level.LetterCount = 4;
             List<Letter> letters = GameFixture.Field<List<Letter>>(level, "letters");
             Letter last = letters[2];
 
@@ -264,6 +270,11 @@ namespace Alphabet_Sub_360
             level.Update(game.Tick());
             Assert.Equal(2, letters.Count);
             Assert.Equal("E", GameFixture.Field<string>(last, "L"));
+
+            // A new life puts the bubble back and keeps the count the level began with.
+            level.StartNewLife();
+            Assert.Equal(3, GameFixture.Field<List<Letter>>(level, "letters").Count);
+            Assert.Equal(4, level.LetterCount);
 
             level.Player.Position = new Vector2(270, 24);
             level.Player.movement = new Vector2(1, 0);

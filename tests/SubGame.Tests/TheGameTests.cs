@@ -99,6 +99,9 @@ namespace Alphabet_Sub_360
             {
                 Assert.Equal(index, GameFixture.Field<int>(screen, "levelIndex"));
                 Level level = GameFixture.LevelOf(screen);
+                // A in play is no win, on the last level too.
+                Press(screen, Buttons.A);
+                Assert.Same(screen, game.Screens.GetScreens().Last());
                 level.LetterCount = 26;
                 level.Player.Position = new Vector2(1500, 168);
                 game.Steer(screen, 120, Buttons.DPadRight);
