@@ -78,7 +78,7 @@ namespace Alphabet_Sub_360
             double time = gameTime.TotalGameTime.TotalSeconds * 1.5f;
             // The phase shifts with X so that neighbouring bubbles bob out of step instead of
             // moving together.
-            float bounceModify = (float)Position.X * -0.75f;
+            float bounceModify = Position.X * -0.75f;
 
             // The amplitude is 1% of the strip's height, in pixels.
             bounce = (float)Math.Sin(time + bounceModify) * 0.01f * bubbleLetter.Height;

@@ -437,7 +437,7 @@ namespace Alphabet_Sub_360
                 if (!level.SoundMuted)
                 {
                     //Move Sound Check
-                    if (Math.Abs(level.Player.movement.Y) > 0.5 - 0f || Math.Abs(level.Player.movement.X) > 0.25 - 0f)
+                    if (Math.Abs(level.Player.movement.Y) > 0.5 || Math.Abs(level.Player.movement.X) > 0.25)
                     {
                         //If it's Paused, Resume
                         if (subMove.IsPaused)
