@@ -115,7 +115,7 @@ namespace Alphabet_Sub_360
             layers[1] = new Layer(Content, "Images//Backgrounds//waterBack0", 0.8f);
             layers[2] = new Layer(Content, "Images//Backgrounds//waterMid0", 0.6f);
             layers[3] = new Layer(Content, "Images//Backgrounds//waterFront0", 0.7f);
-            layers[4] = new Layer(Content, "Images//Backgrounds//sandBackground1", 0.9f);
+            layers[EntityLayer] = new Layer(Content, "Images//Backgrounds//sandBackground1", 0.9f);
             layers[5] = new Layer(Content, "Images//Backgrounds//sandBackground0", 0.95f);
         }
         private void LoadTiles(Stream fileStream)
@@ -572,7 +572,7 @@ namespace Alphabet_Sub_360
 
                 layers[3].Draw(spriteBatch, cameraPositionX, cameraPositionY + bounce3);
 
-                layers[4].Draw(spriteBatch, cameraPositionX, cameraPositionY);
+                layers[EntityLayer].Draw(spriteBatch, cameraPositionX, cameraPositionY);
             }
             spriteBatch.End();
             // The camera moves after the background pass, so the background layers use the
@@ -606,14 +606,14 @@ namespace Alphabet_Sub_360
         private void DrawTiles(SpriteBatch spriteBatch)
         {
             int left = (int)Math.Floor(cameraPositionX / Tile.Width);
-            // The visible span is the viewport size divided by 24, starting from the camera's
+            // The visible span is the viewport size in tiles, starting from the camera's
             // tile. The clamp keeps it inside the grid. left and top stay at 0 or above, because
             // ScrollCamera clamps the camera there.
-            int right = left + spriteBatch.GraphicsDevice.Viewport.Width / 24;
+            int right = left + spriteBatch.GraphicsDevice.Viewport.Width / Tile.Width;
             right = Math.Min(right, Width - 1);
 
             int top = (int)Math.Floor(cameraPositionY / Tile.Height);
-            int bottom = top + spriteBatch.GraphicsDevice.Viewport.Height / 24;
+            int bottom = top + spriteBatch.GraphicsDevice.Viewport.Height / Tile.Height;
             bottom = Math.Min(bottom, Height - 1);
 
             for (int y = top; y <= bottom; ++y)

@@ -17,7 +17,7 @@ namespace Alphabet_Sub_360
     /// </summary>
     struct Tile
     {
-        // Level.DrawTiles shows a screen's width and height divided by 24 in tiles.
+        // Pixels a tile covers, on screen and in the level's grid.
         public const int Width = 24;
         public const int Height = 24;
 
