@@ -364,11 +364,8 @@ namespace Alphabet_Sub_360
             // power curve to make things look more interesting (this makes
             // the movement slow down as it nears the end).
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
-            SpriteFont font = ScreenManager.ScreenFont;
 
             Viewport viewPort = this.ScreenManager.GraphicsDevice.Viewport;
-            Vector2 centerScreen = new Vector2(viewPort.Width / 2, viewPort.Height / 2);
-            Vector2 screenSize = new Vector2(viewPort.Width, viewPort.Height);
 
             // The button column is centred horizontally with its first row at y = 275.
             Vector2 buttonPos = new Vector2(viewPort.Width / 2, 275);

@@ -18,7 +18,6 @@ namespace Alphabet_Sub_360
         InputState input = new InputState();
 
         SpriteBatch spriteBatch;
-        SpriteFont screenFont;
 
         bool isInitialized;
 
@@ -36,14 +35,6 @@ namespace Alphabet_Sub_360
         public SpriteBatch SpriteBatch
         {
             get { return spriteBatch; }
-        }
-
-        /// <summary>
-        /// No screen draws text, so no font is loaded.
-        /// </summary>
-        public SpriteFont ScreenFont
-        {
-            get { return screenFont; }
         }
 
         #endregion

@@ -559,7 +559,6 @@ namespace Alphabet_Sub_360
 
             Rectangle titleSafeArea = ScreenManager.GraphicsDevice.Viewport.TitleSafeArea;
 
-            Vector2 hudLocation = new Vector2(titleSafeArea.X, titleSafeArea.Y);
             // This is the centre of the title-safe area, so overlays stay visible on TVs that crop
             // the edges.
             Vector2 center = new Vector2(titleSafeArea.X + titleSafeArea.Width / 2.0f,
