@@ -634,8 +634,8 @@ namespace Alphabet_Sub_360
             // The player moves freely between 30% from the top and 10% from the bottom of the
             // view. Horizontally, the margin is 35% on each side: at 1280 pixels wide, the camera
             // follows only outside the middle 384 pixels.
-            float ViewMarginUpDow = (cameraPositionY + viewport.Height * 0.3f);
-            float ViewMarginLowDow = (cameraPositionY + viewport.Height - (viewport.Height * 0.1f));
+            float marginTop = (cameraPositionY + viewport.Height * 0.3f);
+            float marginBottom = (cameraPositionY + viewport.Height - (viewport.Height * 0.1f));
             float ViewMargin = viewport.Width * 0.35f;
             float marginLeft = cameraPositionX + ViewMargin;
             float marginRight = (cameraPositionX + viewport.Width) - ViewMargin;
@@ -647,10 +647,10 @@ namespace Alphabet_Sub_360
             else if (Player.Position.X > marginRight)
                 cameraMovementX = Player.Position.X - marginRight;
 
-            if (Player.Position.Y < ViewMarginUpDow)
-                cameraMovementY = Player.Position.Y - ViewMarginUpDow;
-            else if (Player.Position.Y > ViewMarginLowDow)
-                cameraMovementY = Player.Position.Y - ViewMarginLowDow;
+            if (Player.Position.Y < marginTop)
+                cameraMovementY = Player.Position.Y - marginTop;
+            else if (Player.Position.Y > marginBottom)
+                cameraMovementY = Player.Position.Y - marginBottom;
 
             float maxCameraPositionX = Tile.Width * Width - viewport.Width;
 

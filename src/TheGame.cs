@@ -269,18 +269,18 @@ namespace Alphabet_Sub_360
 
             //Similar to the XboxController Check but uses comparisons to the FirstPlayersGamepad rather than the controller so am using an Index Value 
             //to accomplish the disconnect
-            int InputIndex;
-            GamePadState StateCheck;
-            InputIndex = ((int)ControllingPlayer.Value);
-            StateCheck = input.CurrentGamePadStates[InputIndex];
-            // This is true only on the frame where the controlling pad goes from connected to
-            // disconnected. It opens the pause overlay so play stops when the pad is lost.
-            bool IsTrialDisconnected = !StateCheck.IsConnected && input.GamePadWasConnected[InputIndex];
+            int playerIndex;
+            GamePadState gamePadState;
+            playerIndex = (int)ControllingPlayer.Value;
+            gamePadState = input.CurrentGamePadStates[playerIndex];
+            // This is true while the controlling pad, once connected, is unplugged. It opens the
+            // pause overlay so play stops when the pad is lost.
+            bool isDisconnected = !gamePadState.IsConnected && input.GamePadWasConnected[playerIndex];
 
             bool continuePressed = input.ContinuePressed(ControllingPlayer);
             bool exitPressed = input.ExitPressed(ControllingPlayer);
           
-            if (input.IsPauseGame(ControllingPlayer) || IsTrialDisconnected)
+            if (input.IsPauseGame(ControllingPlayer) || isDisconnected)
             {
                 pauseOverlayActive = true;
             }
@@ -388,29 +388,29 @@ namespace Alphabet_Sub_360
                 // The right stick takes priority. The left stick is read only when the right stick
                 // is exactly centred. Y is subtracted because stick up is positive while screen Y
                 // grows downward.
-                if (StateCheck.ThumbSticks.Right.X != 0 || StateCheck.ThumbSticks.Right.Y != 0)
+                if (gamePadState.ThumbSticks.Right.X != 0 || gamePadState.ThumbSticks.Right.Y != 0)
                 {
-                    level.Player.movement.X += StateCheck.ThumbSticks.Right.X;
-                    level.Player.movement.Y -= StateCheck.ThumbSticks.Right.Y;
+                    level.Player.movement.X += gamePadState.ThumbSticks.Right.X;
+                    level.Player.movement.Y -= gamePadState.ThumbSticks.Right.Y;
                 }
-                else if (StateCheck.ThumbSticks.Left.X != 0 || StateCheck.ThumbSticks.Left.Y != 0)
+                else if (gamePadState.ThumbSticks.Left.X != 0 || gamePadState.ThumbSticks.Left.Y != 0)
                 {
-                    level.Player.movement.X += StateCheck.ThumbSticks.Left.X;
-                    level.Player.movement.Y -= StateCheck.ThumbSticks.Left.Y;
+                    level.Player.movement.X += gamePadState.ThumbSticks.Left.X;
+                    level.Player.movement.Y -= gamePadState.ThumbSticks.Left.Y;
                 }
 
                 //Dead Zone Check
                 if (Math.Abs(level.Player.movement.X) < 0.15) level.Player.movement.X = 0;
                 if (Math.Abs(level.Player.movement.Y) < 0.15) level.Player.movement.Y = 0;
 
-                if (StateCheck.IsButtonDown(Buttons.DPadLeft))
+                if (gamePadState.IsButtonDown(Buttons.DPadLeft))
                     level.Player.movement.X -= 1;
-                else if (StateCheck.IsButtonDown(Buttons.DPadRight))
+                else if (gamePadState.IsButtonDown(Buttons.DPadRight))
                     level.Player.movement.X += 1;
 
-                if (StateCheck.IsButtonDown(Buttons.DPadUp))
+                if (gamePadState.IsButtonDown(Buttons.DPadUp))
                     level.Player.movement.Y -= 1;
-                else if (StateCheck.IsButtonDown(Buttons.DPadDown))
+                else if (gamePadState.IsButtonDown(Buttons.DPadDown))
                     level.Player.movement.Y += 1;
 
                 // The D-pad and stick add together, so a diagonal can exceed unit length. For
@@ -565,7 +565,7 @@ namespace Alphabet_Sub_360
                                           titleSafeArea.Y + titleSafeArea.Height / 2.0f);
 
             Texture2D overlayMessage = null;
-            Vector2 overlayMessagerl;
+            Vector2 overlaySize;
 
             // The start overlay depends on the mode pair. Any combination other than the three
             // named ones falls through to long numbers.
@@ -653,8 +653,8 @@ namespace Alphabet_Sub_360
             {
                 // The overlay is drawn offset by half its size so that it is centred. For example,
                 // a 400x200 texture with a centre of (640, 360) is drawn from (440, 260).
-                overlayMessagerl = new Vector2(overlayMessage.Width, overlayMessage.Height);
-                    spriteBatch.Draw(overlayMessage, center - overlayMessagerl / 2, Color.White);
+                overlaySize = new Vector2(overlayMessage.Width, overlayMessage.Height);
+                    spriteBatch.Draw(overlayMessage, center - overlaySize / 2, Color.White);
             }
 
             if (Guide.IsTrialMode)
