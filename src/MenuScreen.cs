@@ -60,7 +60,7 @@ namespace Alphabet_Sub_360
         /// <summary>
         /// Game mode choice for entry 0, kept in 0..3 by left and right input.
         /// </summary>
-        int entry1Int = 0;
+        int gameMode = 0;
 
         #endregion
 
@@ -182,50 +182,50 @@ namespace Alphabet_Sub_360
                     soundCue = 0;
                 
             }
-            // Left and right act only on entry 0 and clamp entry1Int to 0..3 without wrapping.
+            // Left and right act only on entry 0 and clamp gameMode to 0..3 without wrapping.
             // Right stops at 3 and left stops at 0.
             if (input.IsMenuRight(ControllingPlayer))
             {
                 if (selectedEntry == 0)
                 {
-                    if (entry1Int >= 0 && entry1Int <= 2)
-                        entry1Int++;
+                    if (gameMode >= 0 && gameMode <= 2)
+                        gameMode++;
                 }
             }
             if (input.IsMenuLeft(ControllingPlayer))
             {
                 if (selectedEntry == 0)
                 {
-                    if (entry1Int <= 3 && entry1Int >= 1)
-                        entry1Int--;
+                    if (gameMode <= 3 && gameMode >= 1)
+                        gameMode--;
 
                 }
             }
-            // These flags are rewritten from entry1Int on every input frame, so exactly one of
+            // These flags are rewritten from gameMode on every input frame, so exactly one of
             // ABC_GAME or NUM_GAME and exactly one of LONG_GAME or SHORT_GAME is true: 0 letters
             // long, 1 letters short, 2 numbers long, 3 numbers short.
-            if (entry1Int == 0)
+            if (gameMode == 0)
             {
                 ScreenManager.ABC_GAME = true;
                 ScreenManager.LONG_GAME = true;
                 ScreenManager.NUM_GAME = false;
                 ScreenManager.SHORT_GAME = false;
             }
-            if (entry1Int == 1)
+            if (gameMode == 1)
             {
                 ScreenManager.ABC_GAME = true;
                 ScreenManager.LONG_GAME = false;
                 ScreenManager.NUM_GAME = false;
                 ScreenManager.SHORT_GAME = true;
             }
-            if (entry1Int == 2)
+            if (gameMode == 2)
             {
                 ScreenManager.ABC_GAME = false;
                 ScreenManager.LONG_GAME = true;
                 ScreenManager.NUM_GAME = true;
                 ScreenManager.SHORT_GAME = false;
             }
-            if (entry1Int == 3)
+            if (gameMode == 3)
             {
                 ScreenManager.ABC_GAME = false;
                 ScreenManager.LONG_GAME = false;
@@ -407,7 +407,7 @@ namespace Alphabet_Sub_360
                 // Row 0 shows the current mode label. The arrow overlay shows which directions can
                 // still change it: right at 0, both at 1 and 2, left at 3, matching the clamp in
                 // HandleInput.
-                if (entry1Int == 0)
+                if (gameMode == 0)
                 {
                     spriteBatch.Draw
                     (
@@ -437,7 +437,7 @@ namespace Alphabet_Sub_360
                         );
                     }
                 }
-                else if (entry1Int == 1)
+                else if (gameMode == 1)
                 {
                     spriteBatch.Draw
                     (
@@ -467,7 +467,7 @@ namespace Alphabet_Sub_360
                         );
                     }               
                 }
-                else if (entry1Int == 2)
+                else if (gameMode == 2)
                 {
                     spriteBatch.Draw
                     (

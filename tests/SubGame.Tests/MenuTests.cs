@@ -77,18 +77,18 @@ namespace Alphabet_Sub_360
             Assert.True(screens.NUM_GAME && screens.LONG_GAME && !screens.ABC_GAME && !screens.SHORT_GAME);
             Press(menu, Buttons.DPadRight);
             Press(menu, Buttons.DPadRight);
-            Assert.Equal(3, GameFixture.Field<int>(menu, "entry1Int"));
+            Assert.Equal(3, GameFixture.Field<int>(menu, "gameMode"));
             Assert.True(screens.NUM_GAME && screens.SHORT_GAME);
 
             // Left and right change nothing away from row 1.
             Press(menu, Buttons.DPadDown);
             Press(menu, Buttons.DPadLeft);
-            Assert.Equal(3, GameFixture.Field<int>(menu, "entry1Int"));
+            Assert.Equal(3, GameFixture.Field<int>(menu, "gameMode"));
             Press(menu, Buttons.DPadUp);
 
             for (int i = 0; i < 4; i++)
                 Press(menu, Buttons.DPadLeft);
-            Assert.Equal(0, GameFixture.Field<int>(menu, "entry1Int"));
+            Assert.Equal(0, GameFixture.Field<int>(menu, "gameMode"));
             Assert.True(screens.ABC_GAME && screens.LONG_GAME && !screens.NUM_GAME && !screens.SHORT_GAME);
         }
 
